@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using Localization.Config;
 using System.Net.Mail;
 
 namespace List_Janitor
@@ -105,7 +104,7 @@ namespace List_Janitor
         void FetchDomain()
         {
             Int32 cnt = 0;
-            lvw_domains.Clear();
+            lvw_domains.Columns.Clear();
             EmailList el = _lists;
             MakeHeaderForDomain(el);
             for (int i = 0; i <= el.Rows.Count - 1; i++)
@@ -159,7 +158,7 @@ namespace List_Janitor
         private void LoadEmails(EmailList list1)
         {
             _Emails.Clear();
-            this.lvw_emails.Clear();
+            this.lvw_emails.Columns.Clear();
             EmailList el = list1;
             MakeHeaderForEmails(el);
             ListViewItem itemToAdd;
@@ -275,6 +274,7 @@ namespace List_Janitor
                     foreach (ListViewItem.ListViewSubItem t in _Domains[e.ItemIndex].SubItems)
                         e.Item.SubItems.Add(t);
                     e.Item.SubItems.RemoveAt(0);
+                    e.Item.Name = _Domains[e.ItemIndex].Name;
                 }
             }
             catch { }

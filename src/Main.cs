@@ -9,7 +9,7 @@ using ActiveUp.Net.Mail;
 using CsvHelper;
 using CsvHelper.Configuration;
 using Newtonsoft.Json;
-using TeknikLic;
+using List_Janitor.Forms;
 using Timer = System.Timers.Timer;
 
 namespace List_Janitor

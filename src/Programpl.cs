@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using TeknikLic;
 using Microsoft.Win32;
 using System.Net.Sockets;
 

@@ -60,7 +60,7 @@ namespace List_Janitor
 
         private void ShowListData(EmailList list)
         {
-            lvwEmails.Clear();
+            lvwEmails.Columns.Clear();
             MakeHeader(list);
             _curList = list;
             lvwEmails.VirtualListSize = _curList.Rows.Count;

@@ -106,7 +106,7 @@ namespace List_Janitor
         /// </summary>
         private void LoadDuplicatesEmails(EmailList emaillist)
         {
-            lvw_duplicates_emails.Clear();
+            lvw_duplicates_emails.Columns.Clear();
             newlist = HCloner.DeepCopy<EmailList>(Janitor.ListEmailsDuplicates(emaillist));
             lblcount.Text = (newlist.Rows.Count).ToString();
             MakeHeader(emaillist);

@@ -4,11 +4,9 @@ using System.Text;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using ActiveUp.Net.Dns;
 using Newtonsoft.Json;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
-using TeknikLic;
 
 namespace List_Janitor
 {
@@ -62,6 +60,8 @@ namespace List_Janitor
                 }
 
             }
+            else
+                MessageBox.Show(_mainTerms.AddList.Value, _mainTerms.AddListTitle.Value, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         private void filterByDateToolStripMenuItem_Click(object sender, EventArgs e)

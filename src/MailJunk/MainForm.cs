@@ -13,7 +13,6 @@ using System.Net.Sockets;
 using System.Net.Mail;
 using System.Dynamic;
 using System.Numerics;
-using BridaRex;
 using System.Security.Policy;
 
 namespace List_Janitor
@@ -85,6 +84,168 @@ namespace List_Janitor
         private System.Windows.Forms.ToolStripMenuItem exportErrorListToCSVToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exportErrorListToTextToolStripMenuItem;
 
+        private static List<EmailList> _lists = new List<EmailList>();
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.statusStrip1 = new StatusStrip();
+            this.toolStripStatusLabel1 = new ToolStripStatusLabel("Ready");
+            this.tStrip = new ToolStrip();
+            this.tsImportList = new ToolStripButton();
+            this.tsDeleteList = new ToolStripButton();
+            this.toolStripSeparator1 = new ToolStripSeparator();
+            this.tsExportList = new ToolStripDropDownButton();
+            this.lsExportCSV = new ToolStripMenuItem();
+            this.lsExportText = new ToolStripMenuItem();
+            this.lsExportInvalidCSV = new ToolStripMenuItem();
+            this.lsExportInvalidText = new ToolStripMenuItem();
+            this.toolStripMenuItem4 = new ToolStripSeparator();
+            this.exportErrorListToCSVToolStripMenuItem = new ToolStripMenuItem("Export Error List to CSV");
+            this.exportErrorListToTextToolStripMenuItem = new ToolStripMenuItem("Export Error List to Text");
+            this.lsExportEntireCSV = new ToolStripMenuItem();
+            this.lsExportEntireText = new ToolStripMenuItem();
+            this.tsTools = new ToolStripDropDownButton();
+            this.mergeListsToolStripMenuItem = new ToolStripMenuItem();
+            this.subtractListsToolStripMenuItem = new ToolStripMenuItem();
+            this.toolStripMenuItem2 = new ToolStripSeparator();
+            this.findCommonAddressesToolStripMenuItem = new ToolStripMenuItem();
+            this.findAddressesNotInSecondListToolStripMenuItem = new ToolStripMenuItem();
+            this.tsSubLists = new ToolStripDropDownButton();
+            this.subListByCountToolStripMenuItem = new ToolStripMenuItem();
+            this.subListForDomainToolStripMenuItem = new ToolStripMenuItem();
+            this.listOfDuplicatesToolStripMenuItem = new ToolStripMenuItem();
+            this.toolStripMenuItem3 = new ToolStripSeparator();
+            this.filterByDateToolStripMenuItem = new ToolStripMenuItem();
+            this.listForCountryToolStripMenuItem = new ToolStripMenuItem();
+            this.tsDomainStats = new ToolStripButton();
+            this.toolStripSeparator2 = new ToolStripSeparator();
+            this.tsEmailCheck = new ToolStripButton();
+            this.tsCheck = new ToolStripButton();
+            this.toolStripSeparator3 = new ToolStripSeparator();
+            this.tsSettings = new ToolStripButton();
+            this.tsHelp = new ToolStripButton();
+            this.tsExit = new ToolStripButton();
+            this.spltMain = new SplitContainer();
+            this.lvwListNames = new ListView();
+            this.clmIndex = new ColumnHeader() { Text = "#", Width = 40 };
+            this.clmName = new ColumnHeader() { Width = 250 };
+            this.clmCount = new ColumnHeader() { Width = 100 };
+            this.clmDescription = new ColumnHeader() { Width = 500 };
+            this.lvwEmails = new ListView();
+            this.clmLsIndex = new ColumnHeader() { Text = "#", Width = 40 };
+            this.clmLsEmail = new ColumnHeader() { Width = 300 };
+            this.cmnEmails = new ContextMenuStrip(this.components);
+            this.cmnMarkValid = new ToolStripMenuItem("Mark Valid");
+            this.cmnMarkRejected = new ToolStripMenuItem("Mark Rejected");
+            this.toolStripMenuItem1 = new ToolStripSeparator();
+            this.cmnDeleteEmail = new ToolStripMenuItem("Delete Email");
+            FlowLayoutPanel searchBar = new FlowLayoutPanel() { Dock = DockStyle.Top, Height = 30 };
+            this.lblSelect = new Label() { AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
+            this.cmbSelectCol = new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
+            this.txtSearch = new TextBox() { Width = 250 };
+            this.label1 = new Label() { AutoSize = true, Padding = new Padding(20, 6, 0, 0), Text = "Valid:" };
+            this.lblvalid = new Label() { AutoSize = true, Padding = new Padding(0, 6, 0, 0), Text = "0", ForeColor = Globals.GRID_VERIFIED_FORCOLOR };
+            this.label3 = new Label() { AutoSize = true, Padding = new Padding(20, 6, 0, 0), Text = "Invalid:" };
+            this.lblinvalid = new Label() { AutoSize = true, Padding = new Padding(0, 6, 0, 0), Text = "0", ForeColor = Globals.GRID_REJECTED_FORCOLOR };
+            this.label4 = new Label() { AutoSize = true, Padding = new Padding(20, 6, 0, 0), Text = "Unknown:" };
+            this.lblunknown = new Label() { AutoSize = true, Padding = new Padding(0, 6, 0, 0), Text = "0", ForeColor = Globals.GRID_ERROR_FORCOLOR };
+            this.pictureBox1 = new PictureBox() { Size = new System.Drawing.Size(24, 24) };
+            this.SuspendLayout();
+            // 
+            // tStrip
+            // 
+            this.tsExportList.DropDownItems.AddRange(new ToolStripItem[] { this.lsExportCSV, this.lsExportText, this.lsExportInvalidCSV, this.lsExportInvalidText, this.toolStripMenuItem4, this.exportErrorListToCSVToolStripMenuItem, this.exportErrorListToTextToolStripMenuItem, this.lsExportEntireCSV, this.lsExportEntireText });
+            this.tsTools.DropDownItems.AddRange(new ToolStripItem[] { this.mergeListsToolStripMenuItem, this.subtractListsToolStripMenuItem, this.toolStripMenuItem2, this.findCommonAddressesToolStripMenuItem, this.findAddressesNotInSecondListToolStripMenuItem });
+            this.tsSubLists.DropDownItems.AddRange(new ToolStripItem[] { this.subListByCountToolStripMenuItem, this.subListForDomainToolStripMenuItem, this.listOfDuplicatesToolStripMenuItem, this.toolStripMenuItem3, this.filterByDateToolStripMenuItem, this.listForCountryToolStripMenuItem });
+            this.tStrip.Items.AddRange(new ToolStripItem[] { this.tsImportList, this.tsDeleteList, this.toolStripSeparator1, this.tsExportList, this.tsTools, this.tsSubLists, this.tsDomainStats, this.toolStripSeparator2, this.tsEmailCheck, this.tsCheck, this.toolStripSeparator3, this.tsSettings, this.tsHelp, this.tsExit });
+            this.tsImportList.Click += new EventHandler(this.tsImportList_Click);
+            this.tsDeleteList.Click += new EventHandler(this.tsDeleteList_Click);
+            this.lsExportCSV.Click += new EventHandler(this.lsExportCSV_Click);
+            this.lsExportText.Click += new EventHandler(this.lsExportText_Click);
+            this.lsExportInvalidCSV.Click += new EventHandler(this.exoportRejectedToCSVToolStripMenuItem_Click);
+            this.lsExportInvalidText.Click += new EventHandler(this.exportRejectedToTextToolStripMenuItem_Click);
+            this.exportErrorListToCSVToolStripMenuItem.Click += new EventHandler(this.exportErrorListToCSVToolStripMenuItem_Click);
+            this.exportErrorListToTextToolStripMenuItem.Click += new EventHandler(this.exportErrorListToTextToolStripMenuItem_Click);
+            this.lsExportEntireCSV.Click += new EventHandler(this.exportErrorsToCSVToolStripMenuItem_Click);
+            this.lsExportEntireText.Click += new EventHandler(this.exportErrorsToTextToolStripMenuItem_Click);
+            this.mergeListsToolStripMenuItem.Click += new EventHandler(this.mergeListsToolStripMenuItem_Click);
+            this.subtractListsToolStripMenuItem.Click += new EventHandler(this.subtractListsToolStripMenuItem_Click);
+            this.findCommonAddressesToolStripMenuItem.Click += new EventHandler(this.findCommonAddressesToolStripMenuItem_Click);
+            this.findAddressesNotInSecondListToolStripMenuItem.Click += new EventHandler(this.findAddressesNotInSecondListToolStripMenuItem_Click);
+            this.tsSubLists.Click += new EventHandler(this.tsSubLists_Click);
+            this.subListByCountToolStripMenuItem.Click += new EventHandler(this.subListByCountToolStripMenuItem_Click);
+            this.subListForDomainToolStripMenuItem.Click += new EventHandler(this.subListForDomainToolStripMenuItem_Click);
+            this.listOfDuplicatesToolStripMenuItem.Click += new EventHandler(this.listOfDuplicatesToolStripMenuItem_Click);
+            this.filterByDateToolStripMenuItem.Click += new EventHandler(this.filterByDateToolStripMenuItem_Click);
+            this.listForCountryToolStripMenuItem.Click += new EventHandler(this.listForCountryToolStripMenuItem_Click);
+            this.tsDomainStats.Click += new EventHandler(this.tsDomainStats_Click);
+            this.tsEmailCheck.Click += new EventHandler(this.tsEmailCheck_Click);
+            this.tsCheck.Click += new EventHandler(this.tsCheck_Click);
+            this.tsSettings.Click += new EventHandler(this.tsSettings_Click);
+            this.tsHelp.Click += new EventHandler(this.tsHelp_Click);
+            this.tsExit.Click += new EventHandler(this.tsExit_Click);
+            // 
+            // statusStrip1
+            // 
+            this.statusStrip1.Items.Add(this.toolStripStatusLabel1);
+            this.toolStripStatusLabel1.Click += new EventHandler(this.toolStripStatusLabel1_Click);
+            // 
+            // lvwListNames
+            // 
+            this.lvwListNames.Columns.AddRange(new ColumnHeader[] { this.clmIndex, this.clmName, this.clmCount, this.clmDescription });
+            this.lvwListNames.Dock = DockStyle.Fill;
+            this.lvwListNames.FullRowSelect = true;
+            this.lvwListNames.HideSelection = false;
+            this.lvwListNames.MultiSelect = false;
+            this.lvwListNames.View = View.Details;
+            this.lvwListNames.SelectedIndexChanged += new EventHandler(this.lvwListNames_SelectedIndexChanged);
+            // 
+            // lvwEmails
+            // 
+            this.cmnEmails.Items.AddRange(new ToolStripItem[] { this.cmnMarkValid, this.cmnMarkRejected, this.toolStripMenuItem1, this.cmnDeleteEmail });
+            this.cmnMarkValid.Click += new EventHandler(this.cmnMarkValid_Click);
+            this.cmnMarkRejected.Click += new EventHandler(this.cmnMarkRejected_Click);
+            this.cmnDeleteEmail.Click += new EventHandler(this.cmnDeleteEmail_Click);
+            this.lvwEmails.Columns.AddRange(new ColumnHeader[] { this.clmLsIndex, this.clmLsEmail });
+            this.lvwEmails.ContextMenuStrip = this.cmnEmails;
+            this.lvwEmails.Dock = DockStyle.Fill;
+            this.lvwEmails.FullRowSelect = true;
+            this.lvwEmails.HideSelection = false;
+            this.lvwEmails.View = View.Details;
+            this.lvwEmails.VirtualMode = true;
+            this.lvwEmails.RetrieveVirtualItem += new RetrieveVirtualItemEventHandler(this.lvwEmails_RetrieveVirtualItem);
+            this.lvwEmails.ColumnClick += new ColumnClickEventHandler(this.lvwEmails_ColumnClick);
+            this.txtSearch.TextChanged += new EventHandler(this.txtSearch_TextChanged);
+            searchBar.Controls.AddRange(new Control[] { this.lblSelect, this.cmbSelectCol, this.txtSearch, this.label1, this.lblvalid, this.label3, this.lblinvalid, this.label4, this.lblunknown, this.pictureBox1 });
+            // 
+            // spltMain
+            // 
+            this.spltMain.Dock = DockStyle.Fill;
+            this.spltMain.Size = new System.Drawing.Size(984, 600);
+            this.spltMain.Orientation = Orientation.Horizontal;
+            this.spltMain.FixedPanel = FixedPanel.Panel1;
+            this.spltMain.SplitterDistance = 150;
+            this.spltMain.Panel1.Controls.Add(this.lvwListNames);
+            this.spltMain.Panel2.Controls.Add(this.lvwEmails);
+            this.spltMain.Panel2.Controls.Add(searchBar);
+            // 
+            // Main
+            // 
+            this.ClientSize = new System.Drawing.Size(984, 661);
+            this.Controls.Add(this.spltMain);
+            this.Controls.Add(this.tStrip);
+            this.Controls.Add(this.statusStrip1);
+            this.Name = "Main";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = Globals.APP_NAME;
+            this.Load += new EventHandler(this.Main_Load);
+            this.FormClosing += new FormClosingEventHandler(this.Main_FormClosing);
+            this.Resize += new EventHandler(this.Main_Resize);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
         public Main()
         {
             _mainTerms = Globals.Language.Terms.Main;
@@ -96,7 +257,7 @@ namespace List_Janitor
 
         private void Main_Load(object sender, EventArgs e)
         {
-            Thread update = new Thread(new Updater(System.Reflection.Assembly.GetExecutingAssembly().Location.Substring(System.Reflection.Assembly.GetExecutingAssembly().Location.LastIndexOf(@"\"))).CheckUpdate);
+            Thread update = new Thread(new Updater(Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)).CheckUpdate);
             update.Start();
         }
 
@@ -155,10 +316,10 @@ namespace List_Janitor
             {
                 string delimiter = options.Delimiter;
                 string emailcol = options.EmailCol;
-                CsvHelper.Configuration.CsvConfiguration config = new CsvHelper.Configuration.CsvConfiguration();
+                CsvHelper.Configuration.Configuration config = new CsvHelper.Configuration.Configuration();
                 config.Delimiter = delimiter;
                 config.IgnoreBlankLines = true;
-                config.SkipEmptyRecords = true;
+                config.ShouldSkipRecord = record => record.All(string.IsNullOrEmpty);
                 EmailList lst = new EmailList();
                 lst.Name = Path.GetFileNameWithoutExtension(filename);
                 lst.Description = filename;
@@ -166,12 +327,13 @@ namespace List_Janitor
                 lst.Header = new List<string>();
                 using (TextReader reader = File.OpenText(filename))
                 {
-                    CsvReader parser = new CsvReader(reader);
+                    CsvReader parser = new CsvReader(reader, config);
                     int emailcolIndex = 0;
                     lst.Header.Add(emailcol);
                     int i = 0;
+                    parser.Read();
                     parser.ReadHeader();
-                    foreach (string h in parser.FieldHeaders)
+                    foreach (string h in parser.Context.HeaderRecord)
                     {
                         if (h != emailcol)
                         {
@@ -212,7 +374,7 @@ namespace List_Janitor
         {
             List<string> row = new List<string>();
             int columns;
-            columns = reader.CurrentRecord.Count();
+            columns = reader.Context.Record.Count();
             if (!string.IsNullOrEmpty(reader[emailcolInde]) && !string.IsNullOrWhiteSpace(reader[emailcolInde]))
             {
                 row.Add(reader[emailcolInde]);
@@ -279,7 +441,6 @@ namespace List_Janitor
             else
             {
                 lvwEmails.VirtualListSize = 0;
-                lvwEmails.Items.Clear();
             }
         }
     }

@@ -1,4 +1,3 @@
-using ActiveUp.Net.Smtp;
 using CsvHelper;
 using System;
 using System.Collections.Generic;
@@ -125,7 +124,6 @@ namespace List_Janitor
                 {
                     if (this.lvwListNames.SelectedItems.Count > 0)
                     {
-                        this.lvwEmails.Items.Clear();
                         int num = Convert.ToInt32(this.lvwListNames.SelectedItems[0].Tag);
                         EmailList emailList = Main._lists[num];
                         Globals._validDomains = emailList._validDomains;

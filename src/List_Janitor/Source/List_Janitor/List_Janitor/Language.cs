@@ -63,7 +63,7 @@ namespace List_Janitor
         /// Gets the terms.
         /// </summary>
         /// <value>The terms.</value>
-        public object Terms
+        public dynamic Terms
         {
             get { return _terms; }
         }

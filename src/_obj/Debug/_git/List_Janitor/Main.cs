@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using CsvHelper;
 using Newtonsoft.Json.Linq;
 
-using ActiveUp.Net.Dns;
 
 namespace List_Janitor
 {
