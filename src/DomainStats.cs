@@ -119,7 +119,7 @@ namespace List_Janitor
                         String DomainName = address.Host;
                         itemToAdd.Name = DomainName;
                         itemToAdd.SubItems.Add(DomainName.ToLower()); // all domain added in lower case
-                        if (lvw_domains.Items.Find(itemToAdd.Name, true).ToList().Count == 0)
+                        if (!_Domains.Exists(x => string.Compare(x.Name, itemToAdd.Name, true) == 0))
                         {
                             itemToAdd.Text = (++cnt).ToString();
                             itemToAdd.Tag = cnt;

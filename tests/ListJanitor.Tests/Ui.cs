@@ -80,6 +80,58 @@ namespace ListJanitor.Tests
             timer.Start();
         }
 
+        /// <summary>the next file dialog that opens is answered with the path and the button</summary>
+        public static void AnswerFile(string path, string button)
+        {
+            Answer(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
+            {
+                All<ComboBox>(f).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Press(f, button);
+            });
+        }
+
+        /// <summary>imports the file through the Import button, as a user does</summary>
+        public static EmailList Import(Main main, string path)
+        {
+            AnswerFile(path, "Open");
+            Click(main, "tsImportList_Click");
+            return Lists.Last();
+        }
+
+        /// <summary>a text list of the addresses, imported</summary>
+        public static EmailList ImportText(Main main, string name, params string[] addresses)
+        {
+            return Import(main, File(name + ".txt", addresses));
+        }
+
+        /// <summary>a CSV list with a semicolon, imported with its Email column</summary>
+        public static EmailList ImportCsv(Main main, params string[] lines)
+        {
+            Answer<ImportCSVOptions>(f =>
+            {
+                All<ComboBox>(f).First().SelectedIndex = 1;
+                All<ComboBox>(f).Last().SelectedItem = "Email";
+                Press(f, "Ok");
+            });
+            return Import(main, File("people.csv", lines));
+        }
+
+        public static void Select(Main main, EmailList list)
+        {
+            Get<ListView>(main, "lvwListNames").Items[Lists.IndexOf(list)].Selected = true;
+        }
+
+        /// <summary>handles the window's messages until done</summary>
+        public static void Wait(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
         public static IEnumerable<T> All<T>(Control parent) where T : Control
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All<Control>(c))).OfType<T>();
@@ -90,12 +142,18 @@ namespace ListJanitor.Tests
             All<Button>(form).First(b => b.Text.Replace("&", "") == button).PerformClick();
         }
 
-        /// <summary>a file of the given lines in a new temporary folder</summary>
-        public static string File(string name, params string[] lines)
+        /// <summary>a path in a new temporary folder</summary>
+        public static string NewPath(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, name);
+            return Path.Combine(dir, name);
+        }
+
+        /// <summary>a file of the given lines in a new temporary folder</summary>
+        public static string File(string name, params string[] lines)
+        {
+            string path = NewPath(name);
             System.IO.File.WriteAllLines(path, lines);
             return path;
         }
