@@ -98,6 +98,9 @@ namespace ListJanitor.Tests
             Assert.Equal("2", Ui.Get<Label>(main, "lblvalid").Text);
             Assert.Equal("6", Ui.Get<Label>(main, "lblinvalid").Text);
             Assert.Equal("1", Ui.Get<Label>(main, "lblunknown").Text);
+
+            Ui.Get<TextBox>(main, "txtSearch").Text = "known%";
+            Assert.Equal(2, Ui.Get<ListView>(main, "lvwEmails").VirtualListSize);
             main.Dispose();
         }
     }

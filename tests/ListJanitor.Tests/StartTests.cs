@@ -30,7 +30,7 @@ namespace ListJanitor.Tests
             Assert.True(main.Visible);
             main.Dispose();
         }
-    
+
         [Fact]
         public void WindowSizeIsSavedOnClosingAndRestored()
         {
