@@ -11,7 +11,6 @@ namespace List_Janitor
     {
         private List<EmailList> _lists;
         private EmailList.SubListType _type;
-        private string _title;
         private ComboBox cmbFirst;
         private ComboBox cmbSecond;
 
@@ -21,7 +20,6 @@ namespace List_Janitor
         {
             _lists = lists;
             _type = type;
-            _title = title;
             cmbFirst = AddChooser("First List:", null);
             cmbSecond = AddChooser("Second List:", null);
             Fill(cmbFirst, lists.Select(x => x.Name));
@@ -47,7 +45,7 @@ namespace List_Janitor
             {
                 rows = first.Rows.Where(x => !inSecond.Contains(x[0]));
             }
-            newlist = NewList(first, _title + ": " + first.Name + ", " + second.Name, rows);
+            newlist = NewList(first, Text + ": " + first.Name + ", " + second.Name, rows);
         }
     }
 }
