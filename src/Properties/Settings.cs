@@ -11,10 +11,10 @@ namespace List_Janitor.Properties
 
         public override void Save()
         {
-            // Mono writes a setting that was never read as empty: read them all first
+            // Mono writes a setting that was not set in this run as empty: set them all first
             foreach (SettingsProperty property in Properties)
             {
-                object value = this[property.Name];
+                this[property.Name] = this[property.Name];
             }
             base.Save();
         }

@@ -63,6 +63,19 @@ namespace ListJanitor.Tests
         }
 
         [Fact]
+        public void SettingsNotSetBeforeClosingAreSavedWithTheirValues()
+        {
+            AppSettings.Default.Reset();
+            Main main = Ui.NewMain();
+            main.Size = new System.Drawing.Size(910, 650);
+            main.Close();
+            var saved = new AppSettings();
+            Assert.Equal(910, saved.MainWidth);
+            Assert.Equal(AppSettings.Default.Properties["SpamTraps"].DefaultValue, saved.SpamTraps);
+            Assert.Equal(AppSettings.Default.Properties["RoleSpamWords"].DefaultValue, saved.RoleSpamWords);
+        }
+
+        [Fact]
         public void CheckWithoutASelectedListAsksForOne()
         {
             Main main = Ui.NewMain();
