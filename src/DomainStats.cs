@@ -255,9 +255,11 @@ namespace List_Janitor
             EmailList newlist = new EmailList();
             newlist = HCloner.DeepCopy(_lists);
             newlist.Rows.Clear();
+            newlist.Status.Clear();
             foreach (Int32 itemindex in lvw_domains.SelectedIndices)
             {
-                newlist.Rows.AddRange(Janitor.ListEmailsDomains(_lists.Rows, lvw_domains.Items[itemindex].Name));
+                foreach (List<string> row in Janitor.ListEmailsDomains(_lists.Rows, lvw_domains.Items[itemindex].Name))
+                    newlist.AddRow(row);
             }
             this.newlist = newlist;
             LoadEmails(newlist);

@@ -44,7 +44,10 @@ namespace ListJanitor.Tests
         public void CreateSubListTakesTheChosenDomainsAddresses()
         {
             Main main = Ui.NewMain();
-            Ui.Select(main, ImportFiveAddresses(main));
+            EmailList list = ImportFiveAddresses(main);
+            list.Status[1].Valid = false;
+            list.Status[1].Unchecked = false;
+            Ui.Select(main, list);
             string said = null;
             Ui.Answer<DomainStats>(f =>
             {
@@ -57,6 +60,7 @@ namespace ListJanitor.Tests
             OpenDomainStats(main);
             Assert.Equal("No Domain were Selected", said);
             Assert.Equal("ann@gmail.com cid@gmail.com", string.Join(" ", Ui.Lists.Last().Rows.Select(x => x[0])));
+            Assert.Equal(new[] { true, true }, Ui.Lists.Last().Status.Select(x => x.Unchecked && x.Valid));
             main.Dispose();
         }
 
