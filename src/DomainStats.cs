@@ -88,8 +88,8 @@ namespace List_Janitor
         private void MakeHeaderForDomain(EmailList list)
         {
             this.lvw_domains.Columns.Add("#", 40);
-            this.lvw_domains.Columns.Add("Domain", 300);
-            this.lvw_domains.Columns.Add("Count", 150);
+            this.lvw_domains.Columns.Add(clmdomain.Text, 300);
+            this.lvw_domains.Columns.Add(clmcount.Text, 150);
         }
 
         void MakeHeaderForEmails(EmailList list)
@@ -149,9 +149,9 @@ namespace List_Janitor
         {
             if (lvw_emails.Items.Count > 0)
             {
-                for (int i = 0; i <= lvw_domains.Items.Count - 1; i++)
+                for (int i = 0; i <= lvw_emails.Items.Count - 1; i++)
                     if (i % 2 == 0)
-                        lvw_domains.Items[i].BackColor = Globals.GRID_BG_COLOR;
+                        lvw_emails.Items[i].BackColor = Globals.GRID_BG_COLOR;
             }
         }
 
@@ -212,7 +212,7 @@ namespace List_Janitor
                         domainChart.Series["Yahoo"].IsValueShownAsLabel = true;
                         domainChart.Series["Yahoo"].Points.AddXY("Yahoo", Janitor.ListEmailsDomains(points.Rows, dn).Count);
                     }
-                    else if (dn == "live.com")
+                    else if (dn == "live.com" || dn == "live.in")
                     {
                         domainChart.Series["Live"]["DrawingStyle"] = "Cylinder";
                         domainChart.Series["Live"].IsValueShownAsLabel = true;
@@ -277,6 +277,8 @@ namespace List_Janitor
                         e.Item.SubItems.Add(t);
                     e.Item.SubItems.RemoveAt(0);
                     e.Item.Name = _Domains[e.ItemIndex].Name;
+                    if (e.ItemIndex % 2 == 0)
+                        e.Item.BackColor = Globals.GRID_BG_COLOR;
                 }
             }
             catch { }

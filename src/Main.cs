@@ -59,6 +59,7 @@ namespace List_Janitor
         {
             var options = new ListOptions();
             options.ShowDialog(this);
+            options.Dispose();
         }
 
         private void tsSettings_Click(object sender, EventArgs e)

@@ -128,6 +128,7 @@ namespace List_Janitor
         {
             ListOptions lstOpts = new ListOptions();
             lstOpts.ShowDialog(this);
+            lstOpts.Dispose();
         }
 
         private void Main_FormClosing(object sender, FormClosingEventArgs e)

@@ -75,7 +75,7 @@ namespace List_Janitor
         /// <param name="e"></param>
         private void addList_Click(object sender, EventArgs e)
         {
-            if (lists[cmbList.SelectedIndex].Rows.Count > 0)
+            if (newlist.Rows.Count > 0)
             {
                 this.DialogResult = DialogResult.OK;
                 newlist.Name = "Duplicates Emails List";
@@ -262,7 +262,7 @@ namespace List_Janitor
             this.lvw_duplicates_emails.Location = new Point(12, 125);
             this.lvw_duplicates_emails.Name = "lvw_duplicates_emails";
             this.lvw_duplicates_emails.Size = new Size(780, 224);
-            this.lvw_duplicates_emails.Sorting = SortOrder.Ascending;
+            this.lvw_duplicates_emails.Sorting = SortOrder.None;
             this.lvw_duplicates_emails.TabIndex = 0;
             this.lvw_duplicates_emails.UseCompatibleStateImageBehavior = false;
             this.lvw_duplicates_emails.View = View.Details;

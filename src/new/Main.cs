@@ -63,8 +63,8 @@ namespace List_Janitor
                             {
                                 csvWriter.WriteField(text3);
                             }
+                            csvWriter.NextRecord();
                         }
-                        csvWriter.NextRecord();
                         for (int j = 0; j < emailList3.Rows.Count; j++)
                         {
                             foreach (string text2 in emailList3.Rows[j])
@@ -128,8 +128,6 @@ namespace List_Janitor
                         EmailList emailList = Main._lists[num];
                         Globals._validDomains = emailList._validDomains;
                         Globals._mxRecords = emailList._mxRecords;
-                        emailList._validDomains = null;
-                        emailList._mxRecords = null;
                         int colIndex = cmbSelectCol.SelectedIndex;
                         string colValue = txtSearch.Text;
                         List<List<string>> temp = new List<List<string>>();
@@ -140,7 +138,11 @@ namespace List_Janitor
                         else
                             temp = HCloner.DeepCopy(emailList.Rows.Where(x => x[colIndex].Split('@')[0].Contains(colValue)).ToList());
 
+                        emailList._validDomains = null;
+                        emailList._mxRecords = null;
                         this._curList = HCloner.DeepCopy(emailList);
+                        emailList._mxRecords = Globals._mxRecords;
+                        emailList._validDomains = Globals._validDomains;
 
                         if (temp.Count > 0)
                         {

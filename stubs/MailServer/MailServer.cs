@@ -1,6 +1,6 @@
 // Stand-in for the world's mail servers: a small SMTP server on 127.0.0.1:25 that knows the mailboxes
-// listed in the file given as its argument (one address a line). VRFY and RCPT TO answer 250 for a known
-// mailbox and 550 for an unknown one.
+// listed in the file given as its argument (one address a line). VRFY answers 250 for a known mailbox and
+// 252 (cannot verify) for another; RCPT TO answers 250 for a known mailbox and 550 for an unknown one.
 using System;
 using System.IO;
 using System.Net;
@@ -36,7 +36,8 @@ class MailServer
                 var verb = line.Split(' ')[0].ToUpperInvariant();
                 var argument = line.Substring(verb.Length).Trim();
                 if (verb == "EHLO" || verb == "HELO" || verb == "MAIL") writer.WriteLine("250 OK");
-                else if (verb == "VRFY" || verb == "RCPT") writer.WriteLine(Known(argument) ? "250 OK" : "550 No such user here");
+                else if (verb == "VRFY") writer.WriteLine(Known(argument) ? "250 OK" : "252 Cannot VRFY user");
+                else if (verb == "RCPT") writer.WriteLine(Known(argument) ? "250 OK" : "550 No such user here");
                 else if (verb == "QUIT") { writer.WriteLine("221 Bye"); return; }
                 else writer.WriteLine("502 Command not implemented");
             }

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using List_Janitor;
 using Xunit;
@@ -91,9 +93,13 @@ namespace ListJanitor.Tests
             Main main = Ui.NewMain();
             AppSettings.Default.Reset();
             EmailList list = Ui.ImportText(main, "check", "known@good.test", "known@good.test", "john.doe@x", "info@good.test",
-                "someone@spamtrap.test", "nobody@nowhere.test", "stranger@good.test", "ann@down.test", "jane@good.test");
+                "someone@spamtrap.test", "nobody@nowhere.test", "stranger@good.test", "ann@down.test", "jane@good.test",
+                "zed@" + new string('a', 70) + ".test");
             Ui.Select(main, list);
+            // a check that does not end is closed after a minute
+            var guard = new System.Threading.Timer(x => Globals.Status.BeginInvoke(new System.Action(Globals.Status.Close)), null, 60000, System.Threading.Timeout.Infinite);
             Ui.Click(main, "tsCheck_Click");
+            guard.Dispose();
 
             string[] shown = list.Status.Select(x => x.GetStatus() + " " + x.ServerResponse).ToArray();
             Assert.Equal(new[]
@@ -107,14 +113,44 @@ namespace ListJanitor.Tests
                 "Invalid 550 No such user here",
                 "Error Connection refused",
                 "Valid Email Verified",
+                "Invalid No mail server on domain",
             }, shown);
             Assert.Equal("2", Ui.Get<Label>(main, "lblvalid").Text);
-            Assert.Equal("6", Ui.Get<Label>(main, "lblinvalid").Text);
+            Assert.Equal("7", Ui.Get<Label>(main, "lblinvalid").Text);
             Assert.Equal("1", Ui.Get<Label>(main, "lblunknown").Text);
 
             Ui.Get<TextBox>(main, "txtSearch").Text = "known%";
             Assert.Equal(2, Ui.Get<ListView>(main, "lvwEmails").VirtualListSize);
+            Assert.True(list._validDomains["good.test"]);
             main.Dispose();
+        }
+
+        [Fact]
+        public void AMailServerThatNeverAnswersGivesAnErrorAndClosingTheCheckWindowStopsTheCheck()
+        {
+            // silent.test's mail server: the connection is taken and nothing is answered until it stops, after a minute
+            var silent = new TcpListener(IPAddress.Parse("127.0.0.3"), 25);
+            silent.Start();
+            using (new System.Threading.Timer(x => silent.Stop(), null, 60000, System.Threading.Timeout.Infinite))
+            {
+                Main main = Ui.NewMain();
+                AppSettings.Default.Reset();
+                EmailList closed = Ui.ImportText(main, "closed", "known@good.test", "ann@silent.test");
+                Ui.Select(main, closed);
+                Ui.Answer<Status>(f => f.Close());
+                Ui.Click(main, "tsCheck_Click");
+                Ui.Get<TextBox>(main, "txtSearch").Text = "ann%";
+                Assert.Equal(1, Ui.Get<ListView>(main, "lvwEmails").VirtualListSize);
+
+                EmailList list = Ui.ImportText(main, "silent", "ann@silent.test");
+                Ui.Select(main, list);
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                Ui.Click(main, "tsCheck_Click");
+                Assert.InRange(watch.Elapsed.TotalSeconds, 0, 50);
+                Assert.Equal(EmailList.CheckResult.CheckStatus.Error, list.Status[0].GetStatus());
+                main.Dispose();
+            }
+            silent.Stop();
         }
     }
 }

@@ -319,11 +319,18 @@ namespace List_Janitor
                         domain = row[0].Substring((row[0].IndexOf('@') + 1));
                     }
 
-                    if (_validDomains.Keys.Contains(domain))
+                    Tuple<bool, MxRecordCollection> cached = null;
+                    lock (_lockObj)
                     {
-                        var cached = _validDomains[domain];
-                        Status[inde].MXRecords = _mxRecords[domain];
-                        Status[inde].Domain_Verification_Failed = !cached;
+                        if (_validDomains.Keys.Contains(domain))
+                        {
+                            cached = Tuple.Create(_validDomains[domain], _mxRecords[domain]);
+                        }
+                    }
+                    if (cached != null)
+                    {
+                        Status[inde].MXRecords = cached.Item2;
+                        Status[inde].Domain_Verification_Failed = !cached.Item1;
                     }
                     else
                     {
@@ -331,7 +338,7 @@ namespace List_Janitor
                         Boolean result = check.Item1;
                         Status[inde].MXRecords = check.Item2;
                         Status[inde].Domain_Verification_Failed = !result;
-                        Status[inde].ServerResponse = "No mail server on domain";
+                        if (!result) Status[inde].ServerResponse = "No mail server on domain";
                         lock (_lockObj)
                         {
                             if (!_validDomains.Keys.Contains(domain))
@@ -360,7 +367,7 @@ namespace List_Janitor
                     List<string> row = Rows[inde];
                     var check = IsEmailValid(row[0], inde, "");
                     Status[inde].ServerResponse = check.Item2;
-                    if (check.Item2.Trim() == "")
+                    if (check.Item2.Trim() == "" && Debugger.IsAttached)
                     {
                         Debugger.Break();
                     }
@@ -421,7 +428,7 @@ namespace List_Janitor
                 int _atsignIndex = row[0].IndexOf("@");
                 if (_atsignIndex == -1)
                 {
-                    _atsignIndex = row[0].Length - 1;
+                    _atsignIndex = row[0].Length;
                 }
                 string mail_username = row[0].Substring(0, _atsignIndex);
                 if (IsEmailRoleSpam(mail_username))
@@ -658,7 +665,15 @@ namespace List_Janitor
         /// <returns></returns>
         public Tuple<bool, MxRecordCollection> IsDomainValid(string domain)
         {
-            var mxRecords = ActiveUp.Net.Mail.Validator.GetMxRecords(domain);
+            MxRecordCollection mxRecords = null;
+            try
+            {
+                mxRecords = ActiveUp.Net.Mail.Validator.GetMxRecords(domain);
+            }
+            catch (Exception)
+            {
+                // the look-up failed: the domain is not known to have a mail server
+            }
             if (mxRecords != null && mxRecords.Count > 0)
             {
                 return new Tuple<bool, MxRecordCollection>(true, mxRecords);
@@ -689,8 +704,8 @@ namespace List_Janitor
                 Tuple<EmailSMTPResult, string> result;
                 // Create a new instance of the Smtp class.
                 SmtpClient smtp = new SmtpClient();
-                smtp.SendTimeout = 0;
-                smtp.ReceiveTimeout = 0;
+                smtp.SendTimeout = 30000;
+                smtp.ReceiveTimeout = 30000;
 
                 MxRecordCollection mxRecords = new MxRecordCollection();
                 try
@@ -794,7 +809,7 @@ namespace List_Janitor
         {
             try
             {
-                var res = Command(smtp, "vrfy " + address, new List<string>(new string[] { "250", "252", "554" }));
+                var res = Command(smtp, "vrfy " + address, new List<string>(new string[] { "250" }));
 
                 return new Tuple<bool, string>(true, res);
             }

@@ -126,11 +126,11 @@ namespace List_Janitor
             {
                 return num.ToString();
             }
-            else if (num < 1000000)
+            else if (num < 999500)
             {
                 return Math.Round((decimal)num / 1000).ToString() + "K";
             }
-            else if (num >= 1000000)
+            else if (num >= 999500)
             {
                 return Math.Round((decimal)num / 1000000).ToString() + "M";
             }

@@ -27,7 +27,7 @@ namespace List_Janitor
             }
             else if (type.IsArray)
             {
-                Type elementType = Type.GetType(type.FullName.Replace("[]", string.Empty));
+                Type elementType = type.GetElementType();
                 var array = obj as Array;
                 Array copied = Array.CreateInstance(elementType, array.Length);
                 for (int i = 0; i < array.Length; i++)
@@ -39,12 +39,15 @@ namespace List_Janitor
             else if (type.IsClass)
             {
                 object toret = Activator.CreateInstance(obj.GetType());
-                foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+                for (Type declaring = type; declaring != null; declaring = declaring.BaseType)
                 {
-                    object fieldValue = field.GetValue(obj);
-                    if (fieldValue == null)
-                        continue;
-                    field.SetValue(toret, Process(fieldValue));
+                    foreach (var field in declaring.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        object fieldValue = field.GetValue(obj);
+                        if (fieldValue == null)
+                            continue;
+                        field.SetValue(toret, Process(fieldValue));
+                    }
                 }
                 return toret;
             }

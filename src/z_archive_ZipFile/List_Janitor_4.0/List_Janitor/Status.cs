@@ -68,6 +68,13 @@ namespace List_Janitor
             this.Close();
         }
 
+        private void Status_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            this._lists.Finished -= new Action(this._lists_Finished);
+            this.thread.Abort();
+            this.IsClosed = true;
+        }
+
         private void _lists_Finished()
         {
             if (base.InvokeRequired)
@@ -217,6 +224,7 @@ namespace List_Janitor
             base.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Checking Emails";
             base.Load += new EventHandler(this.Status_Load);
+            base.FormClosed += new FormClosedEventHandler(this.Status_FormClosed);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             base.ResumeLayout(false);
