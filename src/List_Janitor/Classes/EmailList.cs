@@ -69,7 +69,7 @@ namespace List_Janitor
         /// <param name="done">% number</param>
         public void SetCurrentProgress(int done)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
             {
                 Globals.Status?.SetProgress(done);
             }
@@ -81,7 +81,7 @@ namespace List_Janitor
         /// <param name="text"></param>
         public void SetCurrentText(string text)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
             {
                 Globals.Status?.SetText(text);
             }
@@ -89,7 +89,7 @@ namespace List_Janitor
 
         public void SetMainProgress(int done)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
             {
                 Globals.Status?.SetMainProgress(done);
             }
@@ -97,7 +97,7 @@ namespace List_Janitor
 
         public void SetMainText(string text)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
             {
                 Globals.Status?.SetMainText(text);
             }

@@ -70,9 +70,12 @@ namespace List_Janitor
 
         private void Status_FormClosed(object sender, FormClosedEventArgs e)
         {
-            this._lists.Finished -= new Action(this._lists_Finished);
-            this.thread.Abort();
-            this.IsClosed = true;
+            if (base.DialogResult != DialogResult.OK)
+            {
+                this._lists.Finished -= new Action(this._lists_Finished);
+                this.thread.Abort();
+                this.IsClosed = true;
+            }
         }
 
         private void _lists_Finished()
