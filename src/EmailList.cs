@@ -69,7 +69,7 @@ namespace List_Janitor
         /// <param name="done">% number</param>
         public void SetCurrentProgress(int done)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
             {
                 Globals.Status?.SetProgress(done);
             }
@@ -81,7 +81,7 @@ namespace List_Janitor
         /// <param name="text"></param>
         public void SetCurrentText(string text)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
             {
                 Globals.Status?.SetText(text);
             }
@@ -89,7 +89,7 @@ namespace List_Janitor
 
         public void SetMainProgress(int done)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
             {
                 Globals.Status?.SetMainProgress(done);
             }
@@ -97,7 +97,7 @@ namespace List_Janitor
 
         public void SetMainText(string text)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._lists == this)
+            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
             {
                 Globals.Status?.SetMainText(text);
             }
@@ -243,7 +243,7 @@ namespace List_Janitor
             Globals._parOptions.MaxDegreeOfParallelism = 16;
 
             _spamtraps = GetSpamTraps();
-            _rolew = GetRoleWords();
+            _roleWords = GetRoleWords();
         }
 
         /// <summary>
@@ -252,26 +252,26 @@ namespace List_Janitor
         public void FindDuplicates()
         {
             List<List<string>> myDupList = new List<List<string>>();
-            int inde = 0;
+            int index = 0;
             foreach (List<string> row in Rows)
             {
-                if (Status[inde].Valid)
+                if (Status[index].Valid)
                 {
                     if (myDupList.Any(x => x[0] == row[0]))
                     {
-                        Status[inde].Duplicate = true;
-                        Status[inde].ServerResponse = "Duplicate Email";
+                        Status[index].Duplicate = true;
+                        Status[index].ServerResponse = "Duplicate Email";
                     }
                     else
                     {
-                        Status[inde].Duplicate = false;
+                        Status[index].Duplicate = false;
                     }
                     myDupList.Add(row);
-                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Duplicates, CurrentEmail = row[0], CurrentIndex = inde };
+                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Duplicates, CurrentEmail = row[0], CurrentIndex = index };
                     SetCurrentText("Checking Emails.. " + CurrentStatus.CurrentEmail);
-                    SetCurrentProgress(inde);
+                    SetCurrentProgress(index);
                 }
-                inde++;
+                index++;
             }
         }
 
@@ -280,25 +280,25 @@ namespace List_Janitor
         /// </summary>
         public void FindInvalidEmails()
         {
-            int inde = 0;
+            int index = 0;
             foreach (List<string> row in Rows)
             {
-                if (Status[inde].Valid)
+                if (Status[index].Valid)
                 {
                     if (!IsEmailAddressValid(row[0]))
                     {
-                        Status[inde].Invalid_Email = true;
-                        Status[inde].ServerResponse = "Email address not valid";
+                        Status[index].Invalid_Email = true;
+                        Status[index].ServerResponse = "Email address not valid";
                     }
                     else
                     {
-                        Status[inde].Invalid_Email = false;
+                        Status[index].Invalid_Email = false;
                     }
-                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Invalid_Email, CurrentEmail = row[0], CurrentIndex = inde };
+                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Invalid_Email, CurrentEmail = row[0], CurrentIndex = index };
                     SetCurrentText("Checking Emails.. " + CurrentStatus.CurrentEmail);
-                    SetCurrentProgress(inde);
+                    SetCurrentProgress(index);
                 }
-                inde++;
+                index++;
             }
         }
 
@@ -307,13 +307,13 @@ namespace List_Janitor
         /// </summary>
         public void VerifyDomains()
         {
-            Parallel.For(0, Rows.Count, Globals._parOptions, (inde) =>
+            Parallel.For(0, Rows.Count, Globals._parOptions, (index) =>
             {
-                if (Status[inde].Valid)
+                if (Status[index].Valid)
                 {
 
                     string domain = "";
-                    List<string> row = Rows[inde];
+                    List<string> row = Rows[index];
                     if (row[0].Contains("@"))
                     {
                         domain = row[0].Substring((row[0].IndexOf('@') + 1));
@@ -329,16 +329,16 @@ namespace List_Janitor
                     }
                     if (cached != null)
                     {
-                        Status[inde].MXRecords = cached.Item2;
-                        Status[inde].Domain_Verification_Failed = !cached.Item1;
+                        Status[index].MXRecords = cached.Item2;
+                        Status[index].Domain_Verification_Failed = !cached.Item1;
                     }
                     else
                     {
                         var check = IsDomainValid(domain);
                         Boolean result = check.Item1;
-                        Status[inde].MXRecords = check.Item2;
-                        Status[inde].Domain_Verification_Failed = !result;
-                        if (!result) Status[inde].ServerResponse = "No mail server on domain";
+                        Status[index].MXRecords = check.Item2;
+                        Status[index].Domain_Verification_Failed = !result;
+                        if (!result) Status[index].ServerResponse = "No mail server on domain";
                         lock (_lockObj)
                         {
                             if (!_validDomains.Keys.Contains(domain))
@@ -348,9 +348,9 @@ namespace List_Janitor
                             }
                         }
                     }
-                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Verify_Domains, CurrentEmail = row[0], CurrentIndex = inde };
+                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Verify_Domains, CurrentEmail = row[0], CurrentIndex = index };
                     SetCurrentText("Checking Emails.. " + CurrentStatus.CurrentEmail);
-                    SetCurrentProgress(inde);
+                    SetCurrentProgress(index);
                 }
             });
         }
@@ -360,36 +360,36 @@ namespace List_Janitor
         /// </summary>
         public void VerifySMTP()
         {
-            Parallel.For(0, Rows.Count, Globals._parOptions, (inde) =>
+            Parallel.For(0, Rows.Count, Globals._parOptions, (index) =>
             {
-                if (Status[inde].Valid)
+                if (Status[index].Valid)
                 {
-                    List<string> row = Rows[inde];
-                    var check = IsEmailValid(row[0], inde, "");
-                    Status[inde].ServerResponse = check.Item2;
+                    List<string> row = Rows[index];
+                    var check = IsEmailValid(row[0], index, "");
+                    Status[index].ServerResponse = check.Item2;
                     if (check.Item2.Trim() == "" && Debugger.IsAttached)
                     {
                         Debugger.Break();
                     }
-                    Status[inde].Email_Verification_Failed = false;
+                    Status[index].Email_Verification_Failed = false;
                     if (check.Item1 == EmailSMTPResult.Valid)
                     {
-                        Status[inde].Valid = true;
+                        Status[index].Valid = true;
                     }
                     else if (check.Item1 == EmailSMTPResult.Error)
                     {
-                        Status[inde].Email_Verification_Failed = false;
-                        Status[inde].Valid = false;
-                        Status[inde].Error = true;
+                        Status[index].Email_Verification_Failed = false;
+                        Status[index].Valid = false;
+                        Status[index].Error = true;
                     }
                     else
                     {
-                        Status[inde].Email_Verification_Failed = true;
-                        Status[inde].Valid = false;
+                        Status[index].Email_Verification_Failed = true;
+                        Status[index].Valid = false;
                     }
-                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Verify_SMTP, CurrentEmail = row[0], CurrentIndex = inde };
+                    CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Verify_SMTP, CurrentEmail = row[0], CurrentIndex = index };
                     SetCurrentText("Checking Emails.. " + CurrentStatus.CurrentEmail);
-                    SetCurrentProgress(inde);
+                    SetCurrentProgress(index);
                 }
             });
         }
@@ -399,21 +399,21 @@ namespace List_Janitor
         /// </summary>
         public void FindSpamTraps()
         {
-            int inde = 0;
+            int index = 0;
             foreach (List<string> row in Rows)
             {
                 int _atsignIndex = row[0].IndexOf("@");
                 string mail_domain = row[0].Substring((_atsignIndex + 1));
                 if (IsEmailSpamTrap(mail_domain))
                 {
-                    Status[inde].Spam_Trap = true;
-                    Status[inde].ServerResponse = "Spam trap";
+                    Status[index].Spam_Trap = true;
+                    Status[index].ServerResponse = "Spam trap";
                 }
 
-                CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Spam_Traps, CurrentEmail = row[0], CurrentIndex = inde };
+                CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Spam_Traps, CurrentEmail = row[0], CurrentIndex = index };
                 SetCurrentText("Checking Emails.. " + CurrentStatus.CurrentEmail);
-                SetCurrentProgress(inde);
-                inde++;
+                SetCurrentProgress(index);
+                index++;
             }
         }
 
@@ -422,7 +422,7 @@ namespace List_Janitor
         /// </summary>
         public void FindRoleSpam()
         {
-            int inde = 0;
+            int index = 0;
             foreach (List<string> row in Rows)
             {
                 int _atsignIndex = row[0].IndexOf("@");
@@ -433,14 +433,14 @@ namespace List_Janitor
                 string mail_username = row[0].Substring(0, _atsignIndex);
                 if (IsEmailRoleSpam(mail_username))
                 {
-                    Status[inde].Role_Spam = true;
-                    Status[inde].ServerResponse = "Role word";
+                    Status[index].Role_Spam = true;
+                    Status[index].ServerResponse = "Role word";
                 }
 
-                CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Role_Spam, CurrentEmail = row[0], CurrentIndex = inde };
+                CurrentStatus = new CheckStatus() { CurrentCheck = Checks.Remove_Role_Spam, CurrentEmail = row[0], CurrentIndex = index };
                 SetCurrentText("Checking Emails.. " + CurrentStatus.CurrentEmail);
-                SetCurrentProgress(inde);
-                inde++;
+                SetCurrentProgress(index);
+                index++;
             }
         }
 
@@ -625,7 +625,7 @@ namespace List_Janitor
         /// <summary>
         /// list of all role spam words
         /// </summary>
-        List<string> _rolew;
+        List<string> _roleWords;
 
         /// <summary>
         /// is the email from role spam list
@@ -634,7 +634,7 @@ namespace List_Janitor
         /// <returns></returns>
         public bool IsEmailRoleSpam(string eml)
         {
-            foreach (string st in _rolew)
+            foreach (string st in _roleWords)
             {
                 if (eml == st)
                 {
@@ -687,10 +687,10 @@ namespace List_Janitor
 
         #region IsEmailValid using SMTP and check DNS and Server
         object _lockObj = new object();
-        public Tuple<EmailSMTPResult, string> IsEmailValid(string email, int inde, string mailfrom = "")
+        public Tuple<EmailSMTPResult, string> IsEmailValid(string email, int index, string mailfrom = "")
         {
             mailfrom = Properties.Settings.Default.MailFrom;
-            if (Status[inde].Duplicate || Status[inde].Domain_Verification_Failed || Status[inde].Spam_Trap || Status[inde].Role_Spam || Status[inde].Invalid_Email)
+            if (Status[index].Duplicate || Status[index].Domain_Verification_Failed || Status[index].Spam_Trap || Status[index].Role_Spam || Status[index].Invalid_Email)
             {
                 return Tuple.Create(EmailSMTPResult.Invalid, "Not Valid");
             }
@@ -710,9 +710,9 @@ namespace List_Janitor
                 MxRecordCollection mxRecords = new MxRecordCollection();
                 try
                 {
-                    if (Status[inde].MXRecords != null)
+                    if (Status[index].MXRecords != null)
                     {
-                        mxRecords = Status[inde].MXRecords;
+                        mxRecords = Status[index].MXRecords;
                     }
                     else
                     {

@@ -13,7 +13,7 @@ namespace List_Janitor
     {
         private IContainer components;
         private dynamic _StatusTerms;
-        public EmailList _lists;
+        public EmailList _list;
         public EmailList.MailCheckOptions _mailops;
         private Button button1;
         private GroupBox groupBox1;
@@ -54,15 +54,15 @@ namespace List_Janitor
         {
             this._StatusTerms = Globals.Language.Terms.Status;
             this.InitializeComponent();
-            this._lists = list;
+            this._list = list;
             this._mailops = mailops;
-            this.lblListname.Text = this._lists.Name;
+            this.lblListname.Text = this._list.Name;
             this.LocalizeInterface();
         }
 
         private void button1_Click(object sender, EventArgs e)
         {
-            this._lists.Finished -= new Action(this._lists_Finished);
+            this._list.Finished -= new Action(this._list_Finished);
             this.thread.Abort();
             this.IsClosed = true;
             this.Close();
@@ -72,21 +72,21 @@ namespace List_Janitor
         {
             if (base.DialogResult != DialogResult.OK)
             {
-                this._lists.Finished -= new Action(this._lists_Finished);
+                this._list.Finished -= new Action(this._list_Finished);
                 this.thread.Abort();
                 this.IsClosed = true;
             }
         }
 
-        private void _lists_Finished()
+        private void _list_Finished()
         {
             if (base.InvokeRequired)
             {
-                base.BeginInvoke(new Action(this._lists_Finished), new object[0]);
+                base.BeginInvoke(new Action(this._list_Finished), new object[0]);
             }
             else
             {
-                this._lists.Finished -= new Action(this._lists_Finished);
+                this._list.Finished -= new Action(this._list_Finished);
                 base.DialogResult = DialogResult.OK;
                 this.Close();
             }
@@ -119,62 +119,62 @@ namespace List_Janitor
             this.label4 = new Label();
             this.groupBox1.SuspendLayout();
             base.SuspendLayout();
-            this.overallProgress.Location = new Point(0x1a, 0x4d);
+            this.overallProgress.Location = new Point(26, 77);
             this.overallProgress.Name = "overallProgress";
-            this.overallProgress.Size = new Size(0x1e9, 0x17);
+            this.overallProgress.Size = new Size(489, 23);
             this.overallProgress.TabIndex = 0;
             this.label1.AutoSize = true;
             this.label1.Font = new Font("Verdana", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label1.Location = new Point(0x17, 0x39);
+            this.label1.Location = new Point(23, 57);
             this.label1.Name = "label1";
-            this.label1.Size = new Size(0x7c, 0x12);
+            this.label1.Size = new Size(124, 18);
             this.label1.TabIndex = 1;
             this.label1.Text = "Total Progress";
             this.label2.AutoSize = true;
             this.label2.Font = new Font("Verdana", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label2.Location = new Point(0x17, 0x88);
+            this.label2.Location = new Point(23, 136);
             this.label2.Name = "label2";
-            this.label2.Size = new Size(0x90, 0x12);
+            this.label2.Size = new Size(144, 18);
             this.label2.TabIndex = 3;
             this.label2.Text = "Current Progress";
-            this.progressBar.Location = new Point(0x1a, 0x9e);
+            this.progressBar.Location = new Point(26, 158);
             this.progressBar.Name = "progressBar";
-            this.progressBar.Size = new Size(0x1e9, 0x17);
+            this.progressBar.Size = new Size(489, 23);
             this.progressBar.TabIndex = 2;
             this.curStatus.AutoSize = true;
             this.curStatus.Font = new Font("Verdana", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.curStatus.Location = new Point(0x17, 0xb8);
+            this.curStatus.Location = new Point(23, 184);
             this.curStatus.Name = "curStatus";
-            this.curStatus.Size = new Size(0x3d, 0x12);
+            this.curStatus.Size = new Size(61, 18);
             this.curStatus.TabIndex = 4;
             this.curStatus.Text = "Status";
             this.mainprogress.AutoSize = true;
             this.mainprogress.Font = new Font("Verdana", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.mainprogress.Location = new Point(0x17, 0x67);
+            this.mainprogress.Location = new Point(23, 103);
             this.mainprogress.Name = "mainprogress";
-            this.mainprogress.Size = new Size(0x3d, 0x12);
+            this.mainprogress.Size = new Size(61, 18);
             this.mainprogress.TabIndex = 5;
             this.mainprogress.Text = "Status";
             this.button1.Font = new Font("Verdana", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.button1.Location = new Point(0x223, 0x9e);
+            this.button1.Location = new Point(547, 158);
             this.button1.Name = "button1";
-            this.button1.Size = new Size(0x7d, 0x38);
+            this.button1.Size = new Size(125, 56);
             this.button1.TabIndex = 0;
             this.button1.Text = "&Close";
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Click += new EventHandler(this.button1_Click);
             this.lblpercent.AutoSize = true;
             this.lblpercent.Font = new Font("Verdana", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.lblpercent.Location = new Point(0x91, 0x38);
+            this.lblpercent.Location = new Point(145, 56);
             this.lblpercent.Name = "lblpercent";
-            this.lblpercent.Size = new Size(0x45, 0x12);
+            this.lblpercent.Size = new Size(69, 18);
             this.lblpercent.TabIndex = 7;
             this.lblpercent.Text = "percent";
             this.label3.AutoSize = true;
             this.label3.Font = new Font("Verdana", 14.25f, FontStyle.Bold);
-            this.label3.Location = new Point(0x10, 8);
+            this.label3.Location = new Point(16, 8);
             this.label3.Name = "label3";
-            this.label3.Size = new Size(0xd0, 0x17);
+            this.label3.Size = new Size(208, 23);
             this.label3.TabIndex = 8;
             this.label3.Text = "Checking Emails...";
             this.groupBox1.Controls.Add(this.lblListname);
@@ -188,34 +188,34 @@ namespace List_Janitor
             this.groupBox1.Controls.Add(this.label1);
             this.groupBox1.Controls.Add(this.label2);
             this.groupBox1.Font = new Font("Verdana", 12f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.groupBox1.Location = new Point(20, 0x3a);
+            this.groupBox1.Location = new Point(20, 58);
             this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new Size(0x2b0, 0xe5);
+            this.groupBox1.Size = new Size(688, 229);
             this.groupBox1.TabIndex = 9;
             this.groupBox1.TabStop = false;
             this.groupBox1.Text = "Email Checking in Progress";
             this.lblListname.AutoSize = true;
             this.lblListname.Font = new Font("Verdana", 12f, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.lblListname.Location = new Point(0x7f, 0x19);
+            this.lblListname.Location = new Point(127, 25);
             this.lblListname.Name = "lblListname";
-            this.lblListname.Size = new Size(0, 0x12);
+            this.lblListname.Size = new Size(0, 18);
             this.lblListname.TabIndex = 9;
             this.label5.AutoSize = true;
-            this.label5.Location = new Point(0x17, 0x19);
+            this.label5.Location = new Point(23, 25);
             this.label5.Name = "label5";
-            this.label5.Size = new Size(0x62, 0x12);
+            this.label5.Size = new Size(98, 18);
             this.label5.TabIndex = 8;
             this.label5.Text = "List Name:";
             this.label4.AutoSize = true;
             this.label4.Font = new Font("Verdana", 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.label4.Location = new Point(0x11, 0x22);
+            this.label4.Location = new Point(17, 34);
             this.label4.Name = "label4";
-            this.label4.Size = new Size(0x156, 14);
-            this.label4.TabIndex = 0x1d;
+            this.label4.Size = new Size(342, 14);
+            this.label4.TabIndex = 29;
             this.label4.Text = "Gives you an overview of the email checking process.";
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(720, 0x12b);
+            base.ClientSize = new Size(720, 299);
             base.Controls.Add(this.label4);
             base.Controls.Add(this.label3);
             base.Controls.Add(this.groupBox1);
@@ -279,7 +279,7 @@ namespace List_Janitor
                 catch
                 {
                 }
-                if (done >= this._lists.Rows.Count)
+                if (done >= this._list.Rows.Count)
                 {
                     base.DialogResult = DialogResult.OK;
                     this.Close();
@@ -301,11 +301,11 @@ namespace List_Janitor
 
         private void Status_Load(object sender, EventArgs e)
         {
-            this.progressBar.Maximum = this._lists.Rows.Count;
+            this.progressBar.Maximum = this._list.Rows.Count;
             Action work = delegate
                 {
-                    this._lists.Finished += new Action(this._lists_Finished);
-                    this._lists.Clean(this._mailops);
+                    this._list.Finished += new Action(this._list_Finished);
+                    this._list.Clean(this._mailops);
                 };
             this.thread = new Thread(new ThreadStart(work.Invoke));
             this.thread.Start();
