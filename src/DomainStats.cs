@@ -12,7 +12,7 @@ namespace List_Janitor
     public class DomainStats : Form
     {
         dynamic _DomainStatsTerms;
-        public EmailList _lists;
+        public EmailList _list;
         public List<ListViewItem> _Domains;
         public List<ListViewItem> _Emails;
         List<string> domainnames;
@@ -60,7 +60,7 @@ namespace List_Janitor
             Globals._mxRecords = list._mxRecords;
             list._mxRecords = null;
             list._validDomains = null;
-            _lists = HCloner.DeepCopy(list);
+            _list = HCloner.DeepCopy(list);
             list._mxRecords = Globals._mxRecords;
             list._validDomains = Globals._validDomains;
             InitializeComponent();
@@ -72,7 +72,7 @@ namespace List_Janitor
             if (newlist != null && newlist.Rows.Count > 0)
             {
                 this.DialogResult = DialogResult.OK;
-                newlist.Name = "Domain SubList of-"+_lists.Name;
+                newlist.Name = "Domain SubList of-"+_list.Name;
 
             }
             else
@@ -105,11 +105,10 @@ namespace List_Janitor
         {
             Int32 cnt = 0;
             lvw_domains.Columns.Clear();
-            EmailList el = _lists;
-            MakeHeaderForDomain(el);
-            for (int i = 0; i <= el.Rows.Count - 1; i++)
+            MakeHeaderForDomain(_list);
+            for (int i = 0; i <= _list.Rows.Count - 1; i++)
             {
-                List<string> _columns = el.Rows[i];
+                List<string> _columns = _list.Rows[i];
                 if (_columns[0].Contains("@") && _columns[0].Contains("."))
                 {
                     try
@@ -123,7 +122,7 @@ namespace List_Janitor
                         {
                             itemToAdd.Text = (++cnt).ToString();
                             itemToAdd.Tag = cnt;
-                            itemToAdd.SubItems.Add(Janitor.ListEmailsDomains(el.Rows, itemToAdd.Name).Count.ToString());
+                            itemToAdd.SubItems.Add(Janitor.ListEmailsDomains(_list.Rows, itemToAdd.Name).Count.ToString());
                             domainnames.Add(itemToAdd.SubItems[1].Text.ToLower());
                             _Domains.Add(itemToAdd);
                             this.lvw_domains.VirtualListSize = (_Domains.Count);
@@ -155,20 +154,19 @@ namespace List_Janitor
             }
         }
 
-        private void LoadEmails(EmailList list1)
+        private void LoadEmails(EmailList list)
         {
             _Emails.Clear();
             this.lvw_emails.Columns.Clear();
-            EmailList el = list1;
-            MakeHeaderForEmails(el);
+            MakeHeaderForEmails(list);
             ListViewItem itemToAdd;
-            for (int i = 0; i <= el.Rows.Count - 1; i++)
+            for (int i = 0; i <= list.Rows.Count - 1; i++)
             {
-                List<string> _columns = el.Rows[i];
-                EmailList.CheckResult.CheckStatus _cs = el.Status[i].GetStatus();
+                List<string> _columns = list.Rows[i];
+                EmailList.CheckResult.CheckStatus _cs = list.Status[i].GetStatus();
                 itemToAdd = new ListViewItem((i + 1).ToString());
                 itemToAdd.SubItems.Add(_columns[0]);
-                itemToAdd.SubItems.Add(el.Status[i].GetStatus().ToString());
+                itemToAdd.SubItems.Add(list.Status[i].GetStatus().ToString());
                 for (int j = 1; j <= _columns.Count - 1; j++)
                     itemToAdd.SubItems.Add(_columns[j]);
                 if (i % 2 == 0)
@@ -242,23 +240,22 @@ namespace List_Janitor
             }
         }
 
-        #region "Event Handlers, DataGepnd"
+        #region Event Handlers
         private void DomainStats_Load(object sender, EventArgs e)
         {
             FetchDomain();
             RecolorItemsDomain();
-            FillChart(_lists);
+            FillChart(_list);
         }
 
         private void lvw_domains_SelectedIndexChanged(object sender, EventArgs e)
         {
-            EmailList newlist = new EmailList();
-            newlist = HCloner.DeepCopy(_lists);
+            EmailList newlist = HCloner.DeepCopy(_list);
             newlist.Rows.Clear();
             newlist.Status.Clear();
             foreach (Int32 itemindex in lvw_domains.SelectedIndices)
             {
-                foreach (List<string> row in Janitor.ListEmailsDomains(_lists.Rows, lvw_domains.Items[itemindex].Name))
+                foreach (List<string> row in Janitor.ListEmailsDomains(_list.Rows, lvw_domains.Items[itemindex].Name))
                     newlist.AddRow(row);
             }
             this.newlist = newlist;
