@@ -19,9 +19,9 @@ namespace List_Janitor
                 Globals.DomainSubList = new DomainSubList(_lists);
                 if (Globals.DomainSubList.ShowDialog() == DialogResult.OK)
                 {
-                    if (Globals.DomainSubList.newlists.Rows.Count > 0)
+                    if (Globals.DomainSubList.newlist.Rows.Count > 0)
                     {
-                        _lists.Add(Globals.DomainSubList.newlists);
+                        _lists.Add(Globals.DomainSubList.newlist);
                     }
                     else
                     {
@@ -40,14 +40,12 @@ namespace List_Janitor
         {
             if (lvwListNames.SelectedItems.Count > 0)
             {
-                int listid = Convert.ToInt32(lvwListNames.SelectedItems[0].Tag);
-                var list = _lists[listid];
                 Globals.DateRangeList = new DateRangeList(_lists);
                 if (Globals.DateRangeList.ShowDialog() == DialogResult.OK)
                 {
-                    if (Globals.DateRangeList.newlists.Rows.Count > 0)
+                    if (Globals.DateRangeList.newlist.Rows.Count > 0)
                     {
-                        _lists.Add(Globals.DateRangeList.newlists);
+                        _lists.Add(Globals.DateRangeList.newlist);
                     }
                     else
                     {
@@ -125,9 +123,7 @@ namespace List_Janitor
                     }
                 }
 
-                EmailList lst = newlist;
-
-                if (lst.Rows.Count > 0)
+                if (newlist.Rows.Count > 0)
                 {
                     SaveFileDialog saveFileDialog1 = new SaveFileDialog();
                     saveFileDialog1.Title = "Save Cleaned Emails";
@@ -137,11 +133,11 @@ namespace List_Janitor
                     {
                         string fileName = saveFileDialog1.FileName;
                         StringBuilder sb = new StringBuilder();
-                        for (int i = 0; i < lst.Rows.Count; i++)
+                        for (int i = 0; i < newlist.Rows.Count; i++)
                         {
-                            foreach (string Cel in lst.Rows[i])
+                            foreach (string cell in newlist.Rows[i])
                             {
-                                sb.Append(Cel + Environment.NewLine);
+                                sb.Append(cell + Environment.NewLine);
                             }
                         }
                         System.IO.File.WriteAllText(fileName, sb.ToString());

@@ -41,9 +41,9 @@ namespace List_Janitor
                 Globals.SubListByCount = new SubListByCount(_lists);
                 if (Globals.SubListByCount.ShowDialog() == DialogResult.OK)
                 {
-                    if (Globals.SubListByCount.newlists.Rows.Count > 0)
+                    if (Globals.SubListByCount.newlist.Rows.Count > 0)
                     {
-                         _lists.Add(Globals.SubListByCount.newlists);
+                         _lists.Add(Globals.SubListByCount.newlist);
                     }
                     else
                     {

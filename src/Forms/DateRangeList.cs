@@ -16,7 +16,7 @@ namespace List_Janitor
         private DateTimePicker dtFrom;
         private DateTimePicker dtTo;
 
-        public EmailList newlists { get; set; }
+        public EmailList newlist { get; set; }
 
         public DateRangeList(List<EmailList> lists) : base("Filter by Date")
         {
@@ -32,7 +32,7 @@ namespace List_Janitor
         {
             EmailList list = _lists[cmbList.SelectedIndex];
             int column = cmbColumn.SelectedIndex;
-            newlists = NewList(list, list.Name + " " + cmbColumn.Text + " " + dtFrom.Value.ToShortDateString() + " - " + dtTo.Value.ToShortDateString(),
+            newlist = NewList(list, list.Name + " " + cmbColumn.Text + " " + dtFrom.Value.ToShortDateString() + " - " + dtTo.Value.ToShortDateString(),
                 list.Rows.Where(x => DateTime.TryParse(x[column], out DateTime date) && date.Date >= dtFrom.Value.Date && date.Date <= dtTo.Value.Date));
         }
     }

@@ -13,7 +13,7 @@ namespace List_Janitor
         private ComboBox cmbList;
         private ComboBox cmbDomain;
 
-        public EmailList newlists { get; set; }
+        public EmailList newlist { get; set; }
 
         public DomainSubList(List<EmailList> lists) : base("Sub List for Domain")
         {
@@ -26,7 +26,7 @@ namespace List_Janitor
         protected override void Accept()
         {
             EmailList list = _lists[cmbList.SelectedIndex];
-            newlists = NewList(list, cmbDomain.Text + " of " + list.Name, Janitor.ListEmailsDomains(list.Rows, cmbDomain.Text));
+            newlist = NewList(list, cmbDomain.Text + " of " + list.Name, Janitor.ListEmailsDomains(list.Rows, cmbDomain.Text));
         }
     }
 }

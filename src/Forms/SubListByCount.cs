@@ -13,7 +13,7 @@ namespace List_Janitor
         private ComboBox cmbList;
         private NumericUpDown numCount;
 
-        public EmailList newlists { get; set; }
+        public EmailList newlist { get; set; }
 
         public SubListByCount(List<EmailList> lists) : base("Sub List by Count")
         {
@@ -26,7 +26,7 @@ namespace List_Janitor
         protected override void Accept()
         {
             EmailList list = _lists[cmbList.SelectedIndex];
-            newlists = NewList(list, "First " + numCount.Value + " of " + list.Name, list.Rows.Take((int)numCount.Value));
+            newlist = NewList(list, "First " + numCount.Value + " of " + list.Name, list.Rows.Take((int)numCount.Value));
         }
     }
 }
