@@ -15,36 +15,35 @@ namespace List_Janitor
             if (Main._lists != null && Main._lists.Count > 0 &&
                 this.lvwListNames.SelectedItems.Count > 0)
             {
-                EmailList emailList = new EmailList();
-                int num = Convert.ToInt32(this.lvwListNames.SelectedItems[0].Tag);
-                EmailList emailList2 = Main._lists[num];
-                int count = emailList2.Rows.Count;
-                bool flag = false;
+                EmailList newlist = new EmailList();
+                int listid = Convert.ToInt32(this.lvwListNames.SelectedItems[0].Tag);
+                EmailList list = Main._lists[listid];
+                int count = list.Rows.Count;
+                bool status = false;
                 for (int i = 0; i < count; i++)
                 {
                     if (Result == EmailList.ExportStatus.Verified)
                     {
-                        flag = (emailList2.Status[i].Valid && emailList2.Status[i].Unchecked == false);
+                        status = (list.Status[i].Valid && list.Status[i].Unchecked == false);
                     }
                     else if (Result == EmailList.ExportStatus.Rejected)
                     {
-                        flag = (emailList2.Status[i].Valid == false && emailList2.Status[i].Unchecked == false);
+                        status = (list.Status[i].Valid == false && list.Status[i].Unchecked == false);
                     }
                     else if (Result == EmailList.ExportStatus.Error)
                     {
-                        flag = (emailList2.Status[i].Error && emailList2.Status[i].Unchecked == false);
+                        status = (list.Status[i].Error && list.Status[i].Unchecked == false);
                     }
                     else if (Result == EmailList.ExportStatus.Entire)
                     {
-                        emailList.AddRow(emailList2.Rows[i]);
+                        newlist.AddRow(list.Rows[i]);
                     }
-                    if (flag)
+                    if (status)
                     {
-                        emailList.AddRow(emailList2.Rows[i]);
+                        newlist.AddRow(list.Rows[i]);
                     }
                 }
-                EmailList emailList3 = emailList;
-                if (emailList3.Rows.Count > 0)
+                if (newlist.Rows.Count > 0)
                 {
                     SaveFileDialog saveFileDialog = new SaveFileDialog();
                     saveFileDialog.Title = "Export Rejected Mails";
@@ -56,20 +55,20 @@ namespace List_Janitor
                     {
                         StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName);
                         CsvWriter csvWriter = new CsvWriter(streamWriter);
-                        if (emailList2.Header.Count > 1)
+                        if (list.Header.Count > 1)
                         {
                             csvWriter.Configuration.HasHeaderRecord = true;
-                            foreach (string text3 in emailList2.Header)
+                            foreach (string column in list.Header)
                             {
-                                csvWriter.WriteField(text3);
+                                csvWriter.WriteField(column);
                             }
                             csvWriter.NextRecord();
                         }
-                        for (int j = 0; j < emailList3.Rows.Count; j++)
+                        for (int j = 0; j < newlist.Rows.Count; j++)
                         {
-                            foreach (string text2 in emailList3.Rows[j])
+                            foreach (string cell in newlist.Rows[j])
                             {
-                                csvWriter.WriteField(text2.Trim());
+                                csvWriter.WriteField(cell.Trim());
                             }
                             csvWriter.NextRecord();
                         }
@@ -80,7 +79,7 @@ namespace List_Janitor
                 }
                 else
                 {
-                    MessageBox.Show(((dynamic)this._mainTerms).NoEmailVeriFied.Value, ((dynamic)this._mainTerms).NoEmailVeriFiedTitle.Value, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this._mainTerms.NoEmailVeriFied.Value, this._mainTerms.NoEmailVeriFiedTitle.Value, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
         }
@@ -90,12 +89,12 @@ namespace List_Janitor
             this.ExportTxt(EmailList.ExportStatus.Verified);
         }
 
-        private void exoportRejectedToCSVToolStripMenuItem_Click(object sender, EventArgs e)
+        private void lsExportInvalidCSV_Click(object sender, EventArgs e)
         {
             this.ExportCSV(EmailList.ExportStatus.Rejected);
         }
 
-        private void exportRejectedToTextToolStripMenuItem_Click(object sender, EventArgs e)
+        private void lsExportInvalidText_Click(object sender, EventArgs e)
         {
             this.ExportTxt(EmailList.ExportStatus.Rejected);
         }
@@ -105,12 +104,12 @@ namespace List_Janitor
             this.ExportCSV(EmailList.ExportStatus.Verified);
         }
 
-        private void exportErrorsToCSVToolStripMenuItem_Click(object sender, EventArgs e)
+        private void lsExportEntireCSV_Click(object sender, EventArgs e)
         {
             this.ExportCSV(EmailList.ExportStatus.Entire);
         }
 
-        private void exportErrorsToTextToolStripMenuItem_Click(object sender, EventArgs e)
+        private void lsExportEntireText_Click(object sender, EventArgs e)
         {
             this.ExportTxt(EmailList.ExportStatus.Entire);
         }
@@ -124,8 +123,8 @@ namespace List_Janitor
                 {
                     if (this.lvwListNames.SelectedItems.Count > 0)
                     {
-                        int num = Convert.ToInt32(this.lvwListNames.SelectedItems[0].Tag);
-                        EmailList emailList = Main._lists[num];
+                        int listid = Convert.ToInt32(this.lvwListNames.SelectedItems[0].Tag);
+                        EmailList emailList = Main._lists[listid];
                         Globals._validDomains = emailList._validDomains;
                         Globals._mxRecords = emailList._mxRecords;
                         int colIndex = cmbSelectCol.SelectedIndex;
@@ -162,9 +161,9 @@ namespace List_Janitor
                         }
                         else
                         {
-                            Main._lists[num]._mxRecords = Globals._mxRecords;
-                            Main._lists[num]._validDomains = Globals._validDomains;
-                            this.ShowListData(Main._lists[num]);
+                            Main._lists[listid]._mxRecords = Globals._mxRecords;
+                            Main._lists[listid]._validDomains = Globals._validDomains;
+                            this.ShowListData(Main._lists[listid]);
                         }
                     }
                     this._curList._mxRecords = Globals._mxRecords;
@@ -172,8 +171,8 @@ namespace List_Janitor
                 }
                 else
                 {
-                    int num2 = Convert.ToInt32(this.lvwListNames.SelectedItems[0].Tag);
-                    this.ShowListData(Main._lists[num2]);
+                    int listid = Convert.ToInt32(this.lvwListNames.SelectedItems[0].Tag);
+                    this.ShowListData(Main._lists[listid]);
                 }
             }
             catch { }

@@ -163,12 +163,12 @@ namespace List_Janitor
             this.tsDeleteList.Click += new EventHandler(this.tsDeleteList_Click);
             this.lsExportCSV.Click += new EventHandler(this.lsExportCSV_Click);
             this.lsExportText.Click += new EventHandler(this.lsExportText_Click);
-            this.lsExportInvalidCSV.Click += new EventHandler(this.exoportRejectedToCSVToolStripMenuItem_Click);
-            this.lsExportInvalidText.Click += new EventHandler(this.exportRejectedToTextToolStripMenuItem_Click);
+            this.lsExportInvalidCSV.Click += new EventHandler(this.lsExportInvalidCSV_Click);
+            this.lsExportInvalidText.Click += new EventHandler(this.lsExportInvalidText_Click);
             this.exportErrorListToCSVToolStripMenuItem.Click += new EventHandler(this.exportErrorListToCSVToolStripMenuItem_Click);
             this.exportErrorListToTextToolStripMenuItem.Click += new EventHandler(this.exportErrorListToTextToolStripMenuItem_Click);
-            this.lsExportEntireCSV.Click += new EventHandler(this.exportErrorsToCSVToolStripMenuItem_Click);
-            this.lsExportEntireText.Click += new EventHandler(this.exportErrorsToTextToolStripMenuItem_Click);
+            this.lsExportEntireCSV.Click += new EventHandler(this.lsExportEntireCSV_Click);
+            this.lsExportEntireText.Click += new EventHandler(this.lsExportEntireText_Click);
             this.mergeListsToolStripMenuItem.Click += new EventHandler(this.mergeListsToolStripMenuItem_Click);
             this.subtractListsToolStripMenuItem.Click += new EventHandler(this.subtractListsToolStripMenuItem_Click);
             this.findCommonAddressesToolStripMenuItem.Click += new EventHandler(this.findCommonAddressesToolStripMenuItem_Click);
@@ -278,7 +278,7 @@ namespace List_Janitor
                     string ext = System.IO.Path.GetExtension(filepath);
                     if (ext.ToLower() == ".csv")
                     {
-                        IMportCSV(filepath);
+                        ImportCSV(filepath);
                     }
                     else
                     {
@@ -308,7 +308,7 @@ namespace List_Janitor
             }
         }
 
-        private void IMportCSV(string filename)
+        private void ImportCSV(string filename)
         {
             ImportCSVOptions options = new ImportCSVOptions();
             options.Filename = filename;
@@ -370,17 +370,17 @@ namespace List_Janitor
             }
         }
 
-        private List<string> GetRecord(CsvReader reader, int emailcolInde)
+        private List<string> GetRecord(CsvReader reader, int emailcolIndex)
         {
             List<string> row = new List<string>();
             int columns;
             columns = reader.Context.Record.Count();
-            if (!string.IsNullOrEmpty(reader[emailcolInde]) && !string.IsNullOrWhiteSpace(reader[emailcolInde]))
+            if (!string.IsNullOrEmpty(reader[emailcolIndex]) && !string.IsNullOrWhiteSpace(reader[emailcolIndex]))
             {
-                row.Add(reader[emailcolInde]);
+                row.Add(reader[emailcolIndex]);
                 for (int i = 0; i < columns; i++)
                 {
-                    if (i != emailcolInde)
+                    if (i != emailcolIndex)
                     {
                         row.Add(reader[i].ToString());
                     }

@@ -111,14 +111,14 @@ namespace ListJanitor.Tests
             Ui.Select(main, list);
             string csv = Ui.NewPath("all.csv");
             Ui.AnswerFile(csv, "Save");
-            Ui.Click(main, "exportErrorsToCSVToolStripMenuItem_Click");
+            Ui.Click(main, "lsExportEntireCSV_Click");
             Assert.Equal(new[] { "Email,Name,Country", "ann@gmail.com,Ann,Spain", "bob@yahoo.com,Bob,France" }, File.ReadAllLines(csv));
 
             list.Status[1].Valid = false;
             list.Status[1].Unchecked = false;
             string text = Ui.NewPath("rejected.txt");
             Ui.AnswerFile(text, "Save");
-            Ui.Click(main, "exportRejectedToTextToolStripMenuItem_Click");
+            Ui.Click(main, "lsExportInvalidText_Click");
             Assert.Equal(new[] { "bob@yahoo.com", "Bob", "France" }, File.ReadAllLines(text));
 
             var said = Ui.AnswerMessage();
