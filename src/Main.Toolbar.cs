@@ -27,21 +27,15 @@ namespace List_Janitor
 
             var selected = lvwListNames.SelectedItems[0].Index;
             var data = _lists[selected];
-            var Remove_Role_Spam = global::List_Janitor.Properties.Settings.Default.RemoveRole;
-            var Remove_Spam_Traps = global::List_Janitor.Properties.Settings.Default.RemoveSpam;
-            var Remove_Invalid_Email = global::List_Janitor.Properties.Settings.Default.RemoveInvalidEmails;
-            var Remove_Duplicates = global::List_Janitor.Properties.Settings.Default.RemoveDuplicates;
-            var Verify_Emails = global::List_Janitor.Properties.Settings.Default.VerifySMTP;
-            var Verify_Domains = global::List_Janitor.Properties.Settings.Default.VerifyDomain;
 
             var options = new EmailList.MailCheckOptions()
             {
-                Remove_Duplicates = Remove_Duplicates,
-                Remove_Invalid_Email = Remove_Invalid_Email,
-                Remove_Role_Spam = Remove_Role_Spam,
-                Remove_Spam_Traps = Remove_Spam_Traps,
-                Verify_Domains = Verify_Domains,
-                Verify_Emails = Verify_Emails
+                Remove_Duplicates = Properties.Settings.Default.RemoveDuplicates,
+                Remove_Invalid_Email = Properties.Settings.Default.RemoveInvalidEmails,
+                Remove_Role_Spam = Properties.Settings.Default.RemoveRole,
+                Remove_Spam_Traps = Properties.Settings.Default.RemoveSpam,
+                Verify_Domains = Properties.Settings.Default.VerifyDomain,
+                Verify_Emails = Properties.Settings.Default.VerifySMTP
             };
             Globals.Status = new Status(data, options);
 
