@@ -38,7 +38,7 @@ namespace List_Janitor
             }
             else if (type.IsClass)
             {
-                object toret = Activator.CreateInstance(obj.GetType());
+                object copy = Activator.CreateInstance(obj.GetType());
                 for (Type declaring = type; declaring != null; declaring = declaring.BaseType)
                 {
                     foreach (var field in declaring.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
@@ -46,10 +46,10 @@ namespace List_Janitor
                         object fieldValue = field.GetValue(obj);
                         if (fieldValue == null)
                             continue;
-                        field.SetValue(toret, Process(fieldValue));
+                        field.SetValue(copy, Process(fieldValue));
                     }
                 }
-                return toret;
+                return copy;
             }
             else
                 throw new ArgumentException("Unknown type");

@@ -59,11 +59,11 @@ namespace List_Janitor
             string[] emailsinrange = text.Replace(",", "\n").Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
             List<string> emails = new List<string>();
 
-            foreach (string line2 in emailsinrange)
+            foreach (string line in emailsinrange)
             {
-                if (!string.IsNullOrWhiteSpace(line2))
+                if (!string.IsNullOrWhiteSpace(line))
                 {
-                    emails.Add(line2.Trim());
+                    emails.Add(line.Trim());
                 }
             }
 
@@ -80,42 +80,42 @@ namespace List_Janitor
             {
                 if (listemails.Rows[0].Count > 1)
                 {
-                    var newl = listemails.Rows.GroupBy(x => x[0])
+                    var duplicates = listemails.Rows.GroupBy(x => x[0])
                         .Where(gr => gr.Count() > 1)
                         .Select(c => c.ToList()[0])
                         .ToList()
-                        .Where(zz => zz.Count > 1).ToList();
+                        .Where(x => x.Count > 1).ToList();
 
                     listemails.Rows.Clear();
                     listemails.Status.Clear();
-                    foreach (List<string> lb in newl)
+                    foreach (List<string> row in duplicates)
                     {
-                        listemails.AddRow(lb);
+                        listemails.AddRow(row);
                     }
                 }
                 else
                 {
-                    List<string> listm = new List<string>();
+                    List<string> emails = new List<string>();
 
                     for (int i = 0; i <= listemails.Rows.Count - 1; i++)
                     {
-                        List<string> strList2 = listemails.Rows[i];
-                        listm.Add(strList2[0]);
+                        List<string> row = listemails.Rows[i];
+                        emails.Add(row[0]);
                     }
 
                     listemails.Rows.Clear();
                     listemails.Status.Clear();
 
-                    if (listm.Count > 0)
+                    if (emails.Count > 0)
                     {
-                        foreach (string b in listm.GroupBy(x => x)
+                        foreach (string email in emails.GroupBy(x => x)
                             .Where(group => group.Count() > 1)
                             .Select(group => group.Key)
                             .ToList())
                         {
-                            List<string> mb = new List<string>();
-                            mb.Add(b);
-                            listemails.AddRow(mb);
+                            List<string> row = new List<string>();
+                            row.Add(email);
+                            listemails.AddRow(row);
                         }
                     }
                 }
@@ -131,23 +131,23 @@ namespace List_Janitor
         /// <returns>List&lt;List&lt;System.String&gt;&gt;.</returns>
         public static List<List<string>> ListEmailsDomains(List<List<string>> listemails, string domainname)
         {
-            List<List<string>> newl = new List<List<string>>();
+            List<List<string>> rows = new List<List<string>>();
 
             for (int i = 0; i <= listemails.Count - 1; i++)
             {
-                List<string> strList2 = listemails[i];
-                if (strList2.Count > 0)
+                List<string> row = listemails[i];
+                if (row.Count > 0)
                 {
-                    if ((strList2[0].Contains("@")) && (strList2[0].Contains(".")))
+                    if ((row[0].Contains("@")) && (row[0].Contains(".")))
                     {
-                        if (strList2[0].Split('@')[1] == domainname)
+                        if (row[0].Split('@')[1] == domainname)
                         {
-                            newl.Add(strList2);
+                            rows.Add(row);
                         }
                     }
                 }
             }
-            return newl;
+            return rows;
         }
     }
 }

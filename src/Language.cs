@@ -75,7 +75,7 @@ namespace List_Janitor
         public Language(Lang lng)
         {
             _currentLanguage = lng;
-            string langfile = Globals.GetAppPath() + @"\langs\" + lng.ToString() + @"\" + lng.ToString() + ".json";
+            string langfile = Globals.GetAppPath() + Globals.LANGUAGES_PATH + lng.ToString() + @"\" + lng.ToString() + ".json";
             _langJson = File.ReadAllText(langfile);
             _terms = JObject.Parse(_langJson);
         }
