@@ -64,12 +64,20 @@ namespace List_Janitor
         #region current checking status event
 
         /// <summary>
+        /// the check window is open and checking this list
+        /// </summary>
+        private bool IsShownInStatus
+        {
+            get { return Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this; }
+        }
+
+        /// <summary>
         /// set progress to current email checker
         /// </summary>
         /// <param name="done">% number</param>
         public void SetCurrentProgress(int done)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
+            if (IsShownInStatus)
             {
                 Globals.Status?.SetProgress(done);
             }
@@ -81,7 +89,7 @@ namespace List_Janitor
         /// <param name="text"></param>
         public void SetCurrentText(string text)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
+            if (IsShownInStatus)
             {
                 Globals.Status?.SetText(text);
             }
@@ -89,7 +97,7 @@ namespace List_Janitor
 
         public void SetMainProgress(int done)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
+            if (IsShownInStatus)
             {
                 Globals.Status?.SetMainProgress(done);
             }
@@ -97,7 +105,7 @@ namespace List_Janitor
 
         public void SetMainText(string text)
         {
-            if (Globals.Status != null && !Globals.Status.IsClosed && Globals.Status._list == this)
+            if (IsShownInStatus)
             {
                 Globals.Status?.SetMainText(text);
             }

@@ -62,9 +62,6 @@ namespace List_Janitor
 
         private void button1_Click(object sender, EventArgs e)
         {
-            this._list.Finished -= new Action(this._list_Finished);
-            this.thread.Abort();
-            this.IsClosed = true;
             this.Close();
         }
 
